@@ -325,4 +325,14 @@ public class GameTests
         Assert.Equal(0, Get<CanvasGroup>("Upgrades Window").alpha);
         Assert.Contains("Chat 5", Run("wait 1", "show"));
     }
+
+    [Fact]
+    public void FireRateUpgradeFiresMoreShotsInTheSameTime()
+    {
+        Load();
+        int before = Count(Run("wait 20"), "♪ Sniper");
+        Game.current.totalMoney = 1000;
+        Run("click Upgrades", "click +25% Turret Fire Rate", "click Close");
+        Assert.InRange(Count(Run("wait 20"), "♪ Sniper"), before + 3, before + 7);
+    }
 }

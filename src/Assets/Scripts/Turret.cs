@@ -71,7 +71,7 @@ public class Turret : MonoBehaviour {
     }
 
     void Update() {
-        fireCooldown -= Time.deltaTime * CurrentFireRate();
+        fireCooldown -= Time.deltaTime;
         findCooldown -= Time.deltaTime;
 
         FindTarget();
