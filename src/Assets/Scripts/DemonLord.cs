@@ -8,7 +8,7 @@ public class DemonLord : MonoBehaviour {
     private float startLifeSpan;
 
     public float suckRate = 15f;
-    private float suckCooldown = 15f;
+    private float suckCooldown;
 
     public GameObject soulOrbPrefab;
 
@@ -18,6 +18,7 @@ public class DemonLord : MonoBehaviour {
         }
         allDemonLords.Add(this);
         startLifeSpan = lifeSpan;
+        suckCooldown = suckRate;
     }
 
     void OnDestroy() {
