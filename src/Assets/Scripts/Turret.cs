@@ -129,7 +129,7 @@ public class Turret : MonoBehaviour {
 
         Transform tr = shootSpots[currShootSpot++ % shootSpots.Count];
 
-        GameObject bulletGO = (GameObject)Instantiate(bulletPrefab, tr.position, tr.rotation);
+        GameObject bulletGO = Instantiate(bulletPrefab, tr.position, tr.rotation);
         bulletGO.GetComponent<Bullet>().target = myTarget.transform;
         
         SoundManager.current.PlaySound(soundName);

@@ -363,7 +363,7 @@ public class UpgradePanel : MonoBehaviour {
 		{		
 			Upgrade u2 = u;
 
-			GameObject btn = Instantiate(upgradeButtonPrefab) as GameObject;
+			GameObject btn = Instantiate(upgradeButtonPrefab);
 			btn.transform.SetParent(transform, false);
 			btn.GetComponent<Button>().onClick.AddListener( 
 				() => 
