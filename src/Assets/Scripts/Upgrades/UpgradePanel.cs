@@ -361,18 +361,16 @@ public class UpgradePanel : MonoBehaviour {
 	{
 		foreach( Upgrade u in upgrades )
 		{		
-			Upgrade u2 = u;
-
 			GameObject btn = Instantiate(upgradeButtonPrefab);
 			btn.transform.SetParent(transform, false);
 			btn.GetComponent<Button>().onClick.AddListener( 
 				() => 
 				{
-					ProcessUpgrade(btn, u2);
+					ProcessUpgrade(btn, u);
 				}
 			);
-			btn.GetComponentInChildren<Text>().text = "<color=green>$"+string.Format("{0:n0}",u2.cost)+"</color> "+ u2.text;
-			btn.GetComponent<UpgradeButton>().myCost = u2.cost;
+			btn.GetComponentInChildren<Text>().text = "<color=green>$"+string.Format("{0:n0}",u.cost)+"</color> "+ u.text;
+			btn.GetComponent<UpgradeButton>().myCost = u.cost;
 		}
 	}
 	
