@@ -29,10 +29,10 @@ public class StatManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        UpdateChamberButtons();
+        UpdateBuildingButtons();
     }
 
-    private void UpdateChamberButtons()
+    private void UpdateBuildingButtons()
     {
         for (int i = 0; i < buildingButtons.Length; i++)
         {

@@ -119,10 +119,10 @@ public class Turret : MonoBehaviour {
         if (myTarget == null) { return; }
 
         Soulzooka soulZooka = GetComponent<Soulzooka>();
-        int res = 0;
+        int soulLevel = 0;
         if (soulZooka != null) {
-            res = soulZooka.SoulToBullet(myTarget);
-            if (res == 0) { return; }
+            soulLevel = soulZooka.SoulToBullet(myTarget);
+            if (soulLevel == 0) { return; }
         }
 
         fireCooldown = CurrentFireRate();
@@ -138,7 +138,7 @@ public class Turret : MonoBehaviour {
             bulletGO.GetComponent<Bullet>().damage = CurrentDamage();
         } else {
             bulletGO.GetComponent<Bullet>().soulDamage = true;
-            bulletGO.GetComponent<Bullet>().damage = res * 0.05f + 0.05f;
+            bulletGO.GetComponent<Bullet>().damage = soulLevel * 0.05f + 0.05f;
         }
     }
 }
