@@ -59,7 +59,7 @@ public class Turret : MonoBehaviour {
 
     public float CurrentDPS()
     {
-        return (CurrentDamage()) / CurrentFireRate();
+        return CurrentDamage() / CurrentFireRate();
     }
 
     public float CurrentFireRate() {
